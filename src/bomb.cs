@@ -33,13 +33,13 @@ public class bomb : Object
         boom b = 对象池._Instance.GetOut(对象池.PrefabNames.爆炸效果, transform.position).GetComponent<boom>();
         b.damageValue = damageValue;
         b.hitValue = hitValue;
+        b.Boom();
         对象池._Instance.SetIn(对象池.PrefabNames.炸弹, this.gameObject);
     }
     private void OnTriggerEnter2D(Collider2D collision) {
         if(collision.gameObject.CompareTag("Enemy") || collision.gameObject.CompareTag("Ground"))
         {
             Boom();
-            对象池._Instance.SetIn(对象池.PrefabNames.炸弹, this.gameObject);
         }
     }
 }

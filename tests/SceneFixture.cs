@@ -57,5 +57,19 @@ public abstract class SceneTest : IDisposable
     protected static void Put(GameObject go, float x, float y) => go.transform.position = new Vector3(x, y, 0);
 
     /// <summary>Keeps the spawner's waves out of a test that is not about them.</summary>
-    protected static void NoSpawns() => Find("CreateEnemy").SetActive(false);
+    protected static CreateEnemy spawner;
+
+    protected static void NoSpawns()
+    {
+        spawner = Find("CreateEnemy").GetComponent<CreateEnemy>();
+        spawner.gameObject.SetActive(false);
+    }
+
+    /// <summary>A copy of the spawner's prefab: 0 slime, 1 bat, 2 skeleton.</summary>
+    protected static T Spawn<T>(int kind, float x, float y) where T : enemy
+    {
+        GameObject go = UnityEngine.Object.Instantiate(spawner.enemy[kind]);
+        Put(go, x, y);
+        return go.GetComponent<T>();
+    }
 }
