@@ -18,11 +18,11 @@ public class CreateEnemy : MonoBehaviour
     private int getLevel()
     {
         int increaseLevel = 0;
-        // Searches for the band enemyNumber sits strictly inside; exact multiples of upGrade match
-        // no band, so the loop runs to 3.
+        // Finds the band of upGrade enemies that enemyNumber falls in, each band starting at a
+        // multiple of upGrade; past the third band the loop runs to 3.
         for (; increaseLevel < 3; increaseLevel++)
         {
-            if (enemyNumber > increaseLevel * upGrade && enemyNumber < (increaseLevel + 1) * upGrade)
+            if (enemyNumber >= increaseLevel * upGrade && enemyNumber < (increaseLevel + 1) * upGrade)
             {
                 break;
             }

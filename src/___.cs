@@ -10,8 +10,8 @@ public class 对象池 : MonoBehaviour
     public static 对象池 _Instance;
 
     /// <summary>
-    /// Maximum stored per name; SetIn keeps adding while the count is at or below this, so up to
-    /// 101 fit before returns are destroyed.
+    /// Maximum stored per name; SetIn keeps adding while the count is below this, so up to 100 fit
+    /// before returns are destroyed.
     /// </summary>
     private const int maxNumber = 100;
 
@@ -77,7 +77,7 @@ public class 对象池 : MonoBehaviour
         // for the rest of the frame.
         gameObject.transform.parent = transform;
         gameObject.SetActive(false);
-        if (pool[objectName].Count <= maxNumber)
+        if (pool[objectName].Count < maxNumber)
         {
             pool[objectName].Add(gameObject);
         }

@@ -193,7 +193,7 @@ public class enemySkull : enemy
     {
         if (coroutine != null&&this.arrow==arrow)
         {
-            arrow = null;
+            this.arrow = null;
             Debug.Log("stop");
             StopCoroutine(coroutine);
             coroutine = null;
