@@ -15,5 +15,6 @@ public class StartTests : SceneTest
         Assert.Equal(5, BombIcons);
         Assert.Equal(new[] { "回血剂", "回血剂", "回血剂" }, Bag);
         Assert.Equal(3, Cells.childCount);
+        Assert.Equal((1, 1), (player.level, player.experience));
     }
 }
