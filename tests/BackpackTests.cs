@@ -94,6 +94,8 @@ public class BackpackTests : SceneTest
         Assert.Equal(15, Knife);
         Assert.Equal("生锈的铁剑", Slot("weapon").item.Name);
         Assert.Equal(4, Bag.Length);
+        Pointer("enter", "weaponCell");
+        Assert.Equal("生锈的铁剑", Tooltip("name"));
     }
 
     [Fact]
