@@ -277,7 +277,6 @@ namespace UnityEngine
     {
         internal static double timeAsDouble;
         public static float deltaTime { get; internal set; }
-        public static float time => (float)timeAsDouble;
     }
 
     /// <summary>Set by the host for one frame, cleared at its end.</summary>

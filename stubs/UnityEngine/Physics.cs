@@ -72,7 +72,6 @@ namespace UnityEngine
             return n;
         }
 
-        public static int GetMask(params string[] names) => names.Aggregate(0, (m, n) => m | 1 << NameToLayer(n));
     }
 
     public static class Physics2D
