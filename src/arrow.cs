@@ -47,8 +47,8 @@ public class arrow : Object
         if (collision.gameObject.tag == "Player" && attackFlag)
         {
             Player player = collision.gameObject.GetComponent<Player>();
-            player.Hurt(damageValue);
             player.BackOff(hitValue, collision.transform.position-transform.position);
+            player.Hurt(damageValue);
             StartCoroutine(DestroyArrow(0));
         }
         // On ground hit the arrow freezes in place and stops hurting; without clearing attackFlag

@@ -99,9 +99,10 @@ public class WorldTests : SceneTest
         Assert.Null(held.transform.parent);
         Assert.Equal(10, held.GetComponent<Rigidbody2D>().velocity.magnitude, 2);
         Assert.True(held.GetComponent<Rigidbody2D>().velocity.x < 0);
-        Put(held, 0, 1);
+        Put(held, 0.5f, 1);
         Step();
         Assert.Equal(85, player.Heathy);
+        Assert.True(player.MyRigidbody.velocity.x < 0);
         Step();
         Assert.False(held.activeInHierarchy);
     }
