@@ -48,7 +48,7 @@ public static class Program
                     i += 3;
                     break;
                 case "enter": case "exit": case "rclick":
-                    GameObject target = Target(words[++i]);
+                    GameObject target = Scene1.Target(words[++i]);
                     ui += () => Scene1.Pointer(target, w);
                     break;
                 case "Circle": case "Stop": ui += () => Scene1.Button(w); break;
@@ -58,11 +58,6 @@ public static class Program
         Engine.Step(Frame, ui);
         for (float t = Frame; t < wait && !Application.quitRequested; t += Frame) Engine.Step(Frame);
     }
-
-    /// <summary>"cell:N" is the backpack's Nth cell; anything else is a path for GameObject.Find.</summary>
-    static GameObject Target(string name) => name.StartsWith("cell:")
-        ? GameObject.Find("itemsPanel").transform.GetChild(int.Parse(name.Substring(5))).gameObject
-        : GameObject.Find(name);
 
     static string Text(string path) => GameObject.Find(path).GetComponent<TMP_Text>().text;
 

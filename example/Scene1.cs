@@ -288,6 +288,11 @@ public static class Scene1
         Make("ButtonControl", null, 0, 0, typeof(ButtonControl));
     }
 
+    /// <summary>A pointer's target: "cell:N" is the backpack's Nth cell; anything else is a path for GameObject.Find.</summary>
+    public static GameObject Target(string name) => name.StartsWith("cell:")
+        ? GameObject.Find("itemsPanel").transform.GetChild(int.Parse(name.Substring(5))).gameObject
+        : GameObject.Find(name);
+
     /// <summary>What the EventTriggers of the cells and slots call: enter, exit, and a right click.</summary>
     public static void Pointer(GameObject target, string evt)
     {

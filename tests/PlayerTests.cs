@@ -113,10 +113,7 @@ public class PlayerTests : SceneTest
         Wait(0.1f);
         Assert.Equal(20, slime.heathy);
         Assert.True(slime.MyRigidbody.velocity.x > 0);
-        Put(slime.gameObject, 6, 0.5f);
-        Step();
-        Put(slime.gameObject, 1.6f, 0.5f);
-        Step();
+        LeaveAndReturn(slime.gameObject, 1.6f, 0.5f);
         Assert.Equal(20, slime.heathy);
         Wait(0.3f);
         Assert.False(Is("Attack"));
@@ -160,10 +157,7 @@ public class PlayerTests : SceneTest
         Assert.False(bomb.activeInHierarchy);
         Step();
         Assert.Equal(10, slime.heathy);
-        Put(slime.gameObject, 15, 0.5f);
-        Step();
-        Put(slime.gameObject, 8, 0.5f);
-        Step();
+        LeaveAndReturn(slime.gameObject, 8, 0.5f);
         Assert.Equal(10, slime.heathy);
         Wait(0.5f);
         Assert.Null(Find("boom(Clone)"));

@@ -57,13 +57,22 @@ public abstract class SceneTest : IDisposable
     /// <summary>A pointer event on "cell:N" (the backpack's Nth cell) or an object found by path, as the example takes them.</summary>
     protected static void Pointer(string evt, string target)
     {
-        GameObject go = target.StartsWith("cell:") ? Cells.GetChild(int.Parse(target.Substring(5))).gameObject : Find(target);
+        GameObject go = Scene1.Target(target);
         Engine.Step(Frame, () => Scene1.Pointer(go, evt));
     }
 
     protected static void Give(int id) => player.GetItem(Find("ItemsBox").GetComponent<ItemsBox>().GetItem(id));
 
     protected static void Put(GameObject go, float x, float y) => go.transform.position = new Vector3(x, y, 0);
+
+    /// <summary>Out of every contact for a frame, then back at (x, y) for a frame.</summary>
+    protected static void LeaveAndReturn(GameObject go, float x, float y)
+    {
+        Put(go, x + 50, y);
+        Step();
+        Put(go, x, y);
+        Step();
+    }
 
     /// <summary>Keeps the spawner's waves out of a test that is not about them.</summary>
     protected static CreateEnemy spawner;
