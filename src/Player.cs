@@ -287,8 +287,8 @@ public class Player : Animal
         }
 
         TryGetKnapsack();
-        // Saved gear is re-equipped through the same methods used at runtime, so its stat bonuses
-        // are applied on top of the loaded health values.
+        // Saved gear is re-equipped through the same methods used at runtime for its slot icons and
+        // knife damage; the saved health already holds its bonuses, so it is loaded again after.
         if (playerInfo.armor != null)
         {
             PutOnArmor(playerInfo.armor);
@@ -304,6 +304,7 @@ public class Player : Animal
             PutOnWeapon(playerInfo.weapon);
         }
 
+        PlayerLoad();
 
         myKnifeScirpt = myKnife.GetComponent<MyKnife>();
         playerUIObject.SetInitHeathy(MaxHeathy);

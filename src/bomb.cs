@@ -1,6 +1,7 @@
+using System.Collections;
 using UnityEngine;
 /// <summary>
-/// Spins about Z each frame; explodes on touching an enemy or the ground.
+/// Spins about Z each frame; explodes on touching an enemy or the ground, or else after bombTime.
 /// </summary>
 public class bomb : Object
 {
@@ -15,6 +16,17 @@ public class bomb : Object
     void Start()
     {
         
+    }
+
+    // The fuse restarts each time the pool hands the bomb out; pooling the bomb stops it.
+    void OnEnable()
+    {
+        StartCoroutine(BoomAfter(bombTime));
+    }
+    IEnumerator BoomAfter(float time)
+    {
+        yield return new WaitForSeconds(time);
+        Boom();
     }
 
     // Update is called once per frame

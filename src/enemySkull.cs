@@ -37,8 +37,7 @@ public class enemySkull : enemy
     }
     private bool checkIsWall()
     {
-        // The wall ray starts at the foot, while the debug line is drawn from the head.
-        RaycastHit2D hit2D = Physics2D.Raycast(foreFoot.transform.position, Vector2.right*(int)dir, lineLength, Ground);
+        RaycastHit2D hit2D = Physics2D.Raycast(foreHead.transform.position, Vector2.right*(int)dir, lineLength, Ground);
         Debug.DrawLine(foreHead.transform.position, foreHead.transform.position + Vector3.right * (int)dir * lineLength);
         if (hit2D)
         {

@@ -17,7 +17,7 @@ public class gold : Object
     private void LateUpdate() {
         
     }
-     void Start() {
+     void OnEnable() {
             StartCoroutine(DestoryGold(destroyTime));
     }
     IEnumerator DestoryGold(float time)

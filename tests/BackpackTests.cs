@@ -121,27 +121,31 @@ public class BackpackTests : SceneTest
     }
 
     [Fact]
-    public void SaveWritesPlayerInfoAndTheNextStartLoadsIt()
+    public void SaveWritesPlayerInfoAndTheNextStartLoadsItWithTheGearsHpCountedOnce()
     {
         player.Heathy = 70;
         player.getGold();
         player.getGold();
         Give(1);
         Give(3);
+        Give(1);
         Step("OpenKnapsack");
         Pointer("rclick", "cell:3");
+        Pointer("rclick", "cell:3");
+        Assert.Equal("77 / 110", Text("HPText"));
         Step("Save");
         Assert.True(File.Exists(Path.Combine(dataPath, "Player", "playerInfo.json")));
 
         Engine.Reset();
         Load();
-        Assert.Equal("70 / 100", Text("HPText"));
+        Assert.Equal("77 / 110", Text("HPText"));
         Assert.Equal("× 2", Text("goldText"));
-        Assert.Equal(new[] { "回血剂", "回血剂", "回血剂", "锋利之影", "回血剂", "回血剂", "回血剂" }, Bag);
+        Assert.Equal(new[] { "回血剂", "回血剂", "回血剂", "生锈的铁剑", "回血剂", "回血剂", "回血剂" }, Bag);
         Assert.Equal("生锈的铁剑", player.playerInfo.weapon.Name);
-        Assert.Equal(15, Knife);
+        Assert.Equal(18, Knife);
         Step("OpenKnapsack");
         Assert.Equal("生锈的铁剑", Slot("weapon").item.Name);
+        Assert.Equal("锋利之影", Slot("jewelry").item.Name);
         Assert.Equal(7, Cells.childCount);
     }
 }

@@ -173,6 +173,34 @@ public class PlayerTests : SceneTest
     }
 
     [Fact]
+    public void ABombTouchingNothingExplodesAfterBombTimeAndOneThatExplodedOnContactDoesNotAgain()
+    {
+        Step("Fire");
+        Wait(0.15f);
+        GameObject bomb = Find("bomb(Clone)");
+        Put(bomb, 3, 0);
+        Step();
+        Assert.False(bomb.activeInHierarchy);
+        Wait(3.1f);
+        Assert.Null(Find("boom(Clone)"));
+
+        Step("Fire");
+        Wait(0.15f);
+        Assert.Same(bomb, Find("bomb(Clone)"));
+        Wait(2.8f);
+        Assert.True(bomb.activeInHierarchy);
+        Wait(0.2f);
+        Assert.False(bomb.activeInHierarchy);
+        Assert.NotNull(Find("boom(Clone)"));
+        Step("Fire");
+        Wait(0.3f);
+        Step("Fire");
+        Wait(0.3f);
+        bomb.SetActive(false);
+        Assert.NotNull(Find("bomb(Clone)"));
+    }
+
+    [Fact]
     public void NoThrowWithoutBombs()
     {
         player.bombNumber = 0;

@@ -130,6 +130,21 @@ public class WorldTests : SceneTest
     }
 
     [Fact]
+    public void SkeletonTurnsAtAWallBeforeItsHeadAndWalksOnPastAStepBelowIt()
+    {
+        enemySkull skull = Spawn<enemySkull>(2, 20, 0.5f);
+        GameObject block = new GameObject("block") { layer = LayerMask.NameToLayer("Ground") };
+        block.AddComponent<BoxCollider2D>().size = new Vector2(0.1f, 0.5f);
+        Put(block, 19.25f, 0.25f);
+        Step();
+        Step();
+        Assert.Equal(-1, skull.MyRigidbody.velocity.x);
+        Put(block, 19.25f, 0.8f);
+        Step();
+        Assert.Equal(1, skull.MyRigidbody.velocity.x);
+    }
+
+    [Fact]
     public void AnArrowStuckInTheGroundDoesNotHurtAndGoesBackToThePoolAfterDestroyTime()
     {
         enemySkull skull = Spawn<enemySkull>(2, 6, 0.5f);
@@ -148,7 +163,7 @@ public class WorldTests : SceneTest
     }
 
     [Fact]
-    public void CoinsFromADeadEnemyCountOnceEachAndUnpickedOnesReturnToThePool()
+    public void CoinsFromADeadEnemyCountOnceEachAndUnpickedOnesReusedFromThePoolReturnToIt()
     {
         enemySlime slime = Spawn<enemySlime>(0, 8, 0.5f);
         Step();
@@ -158,19 +173,21 @@ public class WorldTests : SceneTest
         float angle = coin.transform.rotation.eulerAngles.y;
         Step();
         Assert.NotEqual(angle, coin.transform.rotation.eulerAngles.y);
-        Wait(4.5f);
-        Assert.True(coin.activeInHierarchy);
-        Wait(0.6f);
-        Assert.Null(Find("gold(Clone)"));
-
-        slime = Spawn<enemySlime>(0, 8, 0.5f);
-        Step();
-        slime.Hurt(30);
-        Step();
         Put(player.gameObject, 8, 1);
         Step();
         Step();
         Assert.Equal("× 3", Text("goldText"));
+        Assert.Null(Find("gold(Clone)"));
+
+        Put(player.gameObject, 0, 1);
+        slime = Spawn<enemySlime>(0, 8, 0.5f);
+        Step();
+        slime.Hurt(30);
+        Step();
+        Assert.Same(coin, Find("gold(Clone)"));
+        Wait(4.5f);
+        Assert.True(coin.activeInHierarchy);
+        Wait(0.6f);
         Assert.Null(Find("gold(Clone)"));
     }
 

@@ -110,6 +110,7 @@ namespace UnityEngine
             {
                 b.awoken = true;
                 Call(b, "Awake");
+                if (b.enabled) Call(b, "OnEnable");
             }
         }
 
@@ -126,7 +127,9 @@ namespace UnityEngine
                     g.GetComponent<Animator>()?.ResetState();
                 }
                 else if (!loading && g.live)
-                    foreach (Component c in g.components.ToList()) Wake(c);
+                    foreach (Component c in g.components.ToList())
+                        if (c is MonoBehaviour b && b.awoken && b.enabled) Call(b, "OnEnable");
+                        else Wake(c);
             }
         }
 

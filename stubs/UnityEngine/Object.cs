@@ -65,8 +65,10 @@ namespace UnityEngine
 
         internal bool live => !destroyed && !Engine.Root(this).asset && activeInHierarchy;
 
+        /// <summary>OnEnable reaches the objects that this makes active; setting the same state again does nothing.</summary>
         public void SetActive(bool value)
         {
+            if (activeSelf == value) return;
             activeSelf = value;
             Engine.ActiveChanged(this);
         }
