@@ -1,6 +1,7 @@
 // The start: the host's part. Loads Scene1, then runs one frame per line of standard input and prints what the
 // screen would show after it. See README.md for the input syntax.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using TMPro;
@@ -22,7 +23,7 @@ public static class Program
         {
             Console.WriteLine("> " + line);
             try { Run(line.Split(' ', StringSplitOptions.RemoveEmptyEntries)); }
-            catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is NullReferenceException)
+            catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentOutOfRangeException || e is NullReferenceException)
             {
                 Console.WriteLine("? " + e.Message);
                 continue;
@@ -31,30 +32,38 @@ public static class Program
         }
     }
 
+    /// <summary>Input is held back until the whole line is read, so a line that gets a `?` leaves none for the next.</summary>
     static void Run(string[] words)
     {
-        Action ui = null;
+        Action ui = null, input = null;
         float wait = 0;
         for (int i = 0; i < words.Length; i++)
         {
             string w = words[i];
             switch (w)
             {
-                case "left": case "right": Input.SetAxis("Horizontal", w == "left" ? -1 : 1); break;
-                case "up": case "down": Input.SetAxis("Vertical", w == "up" ? 1 : -1); break;
+                case "left": case "right": input += () => Input.SetAxis("Horizontal", w == "left" ? -1 : 1); break;
+                case "up": case "down": input += () => Input.SetAxis("Vertical", w == "up" ? 1 : -1); break;
                 case "wait": wait = float.Parse(words[++i]); break;
                 case "put":
-                    GameObject.Find(words[i + 1]).transform.position = new Vector3(float.Parse(words[i + 2]), float.Parse(words[i + 3]), 0);
+                    GameObject placed = GameObject.Find(words[i + 1]);
+                    placed.transform.position = new Vector3(float.Parse(words[i + 2]), float.Parse(words[i + 3]), 0);
                     i += 3;
+                    if (i + 2 < words.Length && float.TryParse(words[i + 1], out float vx) && float.TryParse(words[i + 2], out float vy))
+                    {
+                        placed.GetComponent<Rigidbody2D>().velocity = new Vector2(vx, vy);
+                        i += 2;
+                    }
                     break;
                 case "enter": case "exit": case "rclick":
-                    GameObject target = Scene1.Target(words[++i]);
+                    GameObject target = Scene1.Target(words[++i]) ?? throw new NullReferenceException("no " + words[i]);
                     ui += () => Scene1.Pointer(target, w);
                     break;
                 case "Circle": case "Stop": ui += () => Scene1.Button(w); break;
-                default: Input.PressButton(w); break;
+                default: input += () => Input.PressButton(w); break;
             }
         }
+        input?.Invoke();
         Engine.Step(Frame, ui);
         for (float t = Frame; t < wait && !Application.quitRequested; t += Frame) Engine.Step(Frame);
     }
@@ -77,8 +86,24 @@ public static class Program
             Console.WriteLine($"  player {player.transform.position} v {p.MyRigidbody.velocity} facing {facing} layer {player.layer}" +
                               $" | {string.Join(" ", p.myAnim.trueBools)}");
         }
-        foreach (GameObject e in new[] { "slime(Clone)", "bat(Clone)", "skeleton(Clone)" }.Select(GameObject.Find).Where(e => e != null))
-            Console.WriteLine($"  {e.name} {e.transform.position} HP {e.GetComponent<enemy>().heathy}");
+        foreach (IGrouping<string, enemy> kind in Engine.Live<enemy>().GroupBy(e => e.name))
+            Console.WriteLine($"  {kind.Key}: " + string.Join(" | ", kind.Select(e =>
+                $"{e.transform.position} v {e.MyRigidbody.velocity} facing {e.dir} HP {e.heathy}")));
+        var world = new (string, IEnumerable<Component>)[]
+            { ("coins", Engine.Live<gold>()), ("bombs", Engine.Live<bomb>()), ("explosions", Engine.Live<boom>()), ("arrows", Engine.Live<arrow>()) };
+        foreach ((string kind, IEnumerable<Component> things) in world.Where(k => k.Item2.Any()))
+            Console.WriteLine($"  {kind} " + string.Join(" ", things.Select(c => c.transform.position)));
+        GameObject chest = GameObject.Find("chest");
+        if (chest != null)
+            Console.WriteLine("  chest " + (chest.GetComponent<SpriteRenderer>().sprite == chest.GetComponent<chect>().openSprite ? "open" : "closed"));
+        ItemsBox box = GameObject.Find("ItemsBox").GetComponent<ItemsBox>();
+        foreach (item pickup in Engine.Live<item>())
+        {
+            Sprite icon = pickup.GetComponent<SpriteRenderer>().sprite;
+            int id = Enumerable.Range(1, box.itemNumber).FirstOrDefault(n => box.GetItemSprite(n, out Sprite s) && s == icon);
+            Console.WriteLine($"  pickup {box.GetItem(id).Name} {pickup.transform.position} light {pickup.lightBody.color}");
+        }
+        Console.WriteLine($"  camera {GameObject.Find("Main Camera").transform.position} | Light angle {GameObject.Find("Light").transform.rotation.eulerAngles.z:0.#}");
         if (GameObject.Find("knapsackPanel").GetComponent<Canvas>().enabled)
         {
             Transform cells = GameObject.Find("itemsPanel").transform;

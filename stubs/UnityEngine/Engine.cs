@@ -74,6 +74,9 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>Host side: the components of type T on active scene objects, in the order they were made.</summary>
+        public static List<T> Live<T>() where T : Component => components.OfType<T>().Where(c => c.gameObject.live).ToList();
+
         /// <summary>Host side: forget every object, timer and setting, as before a new run.</summary>
         public static void Reset()
         {
