@@ -109,8 +109,7 @@ public class PlayerTests : SceneTest
     {
         Step(1, 0);
         enemySlime slime = Spawn<enemySlime>(0, 1.6f, 0.5f);
-        Step("Attack");
-        Wait(0.1f);
+        Swing();
         Assert.Equal(20, slime.heathy);
         Assert.True(slime.MyRigidbody.velocity.x > 0);
         LeaveAndReturn(slime.gameObject, 1.6f, 0.5f);
@@ -118,8 +117,7 @@ public class PlayerTests : SceneTest
         Wait(0.3f);
         Assert.False(Is("Attack"));
         Assert.All(player.myKnife.GetComponent<MyKnife>().knife, k => Assert.False(k.enabled));
-        Step("Attack");
-        Wait(0.1f);
+        Swing();
         Assert.Equal(10, slime.heathy);
     }
 
@@ -127,14 +125,12 @@ public class PlayerTests : SceneTest
     public void UpAndDownStrikesUseTheirBladesAndDownBouncesThePlayer()
     {
         MyKnife knife = player.myKnife.GetComponent<MyKnife>();
-        Step(0, 1, "Attack");
-        Wait(0.1f);
+        Swing(1);
         Assert.True(knife.knife[1].enabled && !knife.knife[0].enabled);
         Wait(0.3f);
         Put(player.gameObject, 0, 4);
         enemySlime slime = Spawn<enemySlime>(0, 0, 2.5f);
-        Step(0, -1, "Attack");
-        Wait(0.1f);
+        Swing(-1);
         Assert.True(knife.knife[2].enabled);
         Assert.Equal(20, slime.heathy);
         Assert.Equal(new Vector2(0, 5), Velocity);

@@ -42,6 +42,13 @@ public abstract class SceneTest : IDisposable
         Engine.Step(Frame);
     }
 
+    /// <summary>Attack, holding Vertical, then on to the frames where the blade is out.</summary>
+    protected static void Swing(float vertical = 0)
+    {
+        Step(0, vertical, "Attack");
+        Wait(0.1f);
+    }
+
     protected static void Wait(float seconds)
     {
         for (float t = 0; t < seconds - 1e-4f; t += Frame) Engine.Step(Frame);

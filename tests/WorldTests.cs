@@ -11,6 +11,13 @@ public class WorldTests : SceneTest
 
     static Vector3 At(GameObject go) => go.transform.position;
 
+    static void SwingAtTheChest()
+    {
+        Step(1, 0);
+        Put(player.gameObject, 3.8f, 1);
+        Swing();
+    }
+
     [Fact]
     public void SlimePatrolsTurnsAtALedgeAndHurtsAndKnocksBackThePlayerOnContact()
     {
@@ -34,16 +41,14 @@ public class WorldTests : SceneTest
     {
         Step(1, 0);
         enemySlime slime = Spawn<enemySlime>(0, 1.6f, 0.5f);
-        Step("Attack");
-        Wait(0.1f);
+        Swing();
         Assert.True(slime.Renderer.color.a < 1);
         Assert.True(slime.MyRigidbody.velocity.x > 0);
         Wait(0.3f);
         Assert.Equal(Color.white, slime.Renderer.color);
         Assert.Equal(-1, slime.MyRigidbody.velocity.x);
         slime.heathy = 5;
-        Step("Attack");
-        Wait(0.1f);
+        Swing();
         Assert.True(slime == null);
         Assert.NotNull(Find("slimeDie(Clone)"));
         Assert.NotNull(Find("gold(Clone)"));
@@ -115,8 +120,7 @@ public class WorldTests : SceneTest
         enemySkull skull = Spawn<enemySkull>(2, 4, 0.5f);
         Wait(0.6f);
         GameObject held = skull.arrow;
-        Step("Attack");
-        Wait(0.1f);
+        Swing();
         Assert.True(skull.arrow == null);
         Assert.False(held.activeInHierarchy);
         Wait(0.7f);
@@ -239,20 +243,14 @@ public class WorldTests : SceneTest
         Wait(0.5f);
         Assert.Equal(new[] { "回血剂", "回血剂", "回血剂", "生锈的铁剑" }, Bag);
         Assert.Null(Find("item(Clone)"));
-        Step(1, 0);
-        Put(player.gameObject, 3.8f, 1);
-        Step("Attack");
-        Wait(0.1f);
+        SwingAtTheChest();
         Assert.Null(Find("item(Clone)"));
     }
 
     [Fact]
     public void KnifeOpensTheChest()
     {
-        Step(1, 0);
-        Put(player.gameObject, 3.8f, 1);
-        Step("Attack");
-        Wait(0.1f);
+        SwingAtTheChest();
         Assert.NotNull(Find("item(Clone)"));
     }
 
