@@ -196,6 +196,7 @@ public static class Scene1
         Box<BoxCollider2D>(groundObject, 60, 2);
 
         MoveOfCamera camera = Make("Main Camera", null, 0, 0).AddComponent<MoveOfCamera>();
+        camera.transform.position = new Vector3(0, 0, -10);
         camera.speed = 0.1f;
         camera.CanMove = true;
         camera.SetMoveRange(new Vector2(-10, 0), new Vector2(10, 5));

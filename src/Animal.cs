@@ -32,7 +32,10 @@ public abstract class Animal : MonoBehaviour
         {
             heathy = 0;
         }
-        hpObject.ShowNowHP(heathy);
+        if (hpObject != null)
+        {
+            hpObject.ShowNowHP(heathy);
+        }
     }
 
     public virtual void Die(float time)

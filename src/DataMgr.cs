@@ -108,6 +108,7 @@ public class DataMgr
         if(!File.Exists(targetPath))
         {
             Debug.Log("targetPath no exists");
+            return null;
         }
         texture.LoadImage(ReadImage(targetPath));
         return Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));

@@ -147,9 +147,11 @@ public class ItemsBox : MonoBehaviour
     public void SetItemSprite(int id,Sprite sprite)
     {
         Item item=null;
-        dictionary_id.TryGetValue(id, out item);
-        // Add throws if the item already has a sprite; every item loaded in Awake already has one.
-        dictionary_item.Add(item, sprite);
+        // Replaces the sprite loaded in Awake; an id not in the catalogue is skipped.
+        if (dictionary_id.TryGetValue(id, out item))
+        {
+            dictionary_item[item] = sprite;
+        }
     }
     /// <summary>
     /// 给该名称物品添加图片
@@ -157,7 +159,9 @@ public class ItemsBox : MonoBehaviour
     public void SetItemSprite(string name, Sprite sprite)
     {
         Item item=null;
-        dictionary_name.TryGetValue(name, out item);
-        dictionary_item.Add(item, sprite);
+        if (dictionary_name.TryGetValue(name, out item))
+        {
+            dictionary_item[item] = sprite;
+        }
     }
 }

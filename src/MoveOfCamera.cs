@@ -25,6 +25,8 @@ public class MoveOfCamera : MonoBehaviour
             // The target is clamped, not the camera, so min must not exceed max on either axis.
             playerPosition.x = Mathf.Clamp(playerPosition.x, minPosition.x, maxPosition.x);
             playerPosition.y = Mathf.Clamp(playerPosition.y, minPosition.y, maxPosition.y);
+            // The camera keeps its own depth, in front of the scene.
+            playerPosition.z = transform.position.z;
             // speed is a per-frame Lerp fraction between 0 and 1, not units per second; 0.1 closes
             // a tenth of the gap each frame.
             transform.position= Vector3.Lerp(transform.position, playerPosition, speed);

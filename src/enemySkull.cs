@@ -69,7 +69,7 @@ public class enemySkull : enemy
     protected void Start()
     {
         base.Start();
-        player = GameObject.FindGameObjectWithTag("Player").transform;
+        player = GameObject.FindGameObjectWithTag("Player")?.transform;
     }
     private void Update()
     {
@@ -88,7 +88,7 @@ public class enemySkull : enemy
     {
         if (player == null)
         {
-            player=GameObject.FindGameObjectWithTag("Player").transform;
+            player=GameObject.FindGameObjectWithTag("Player")?.transform;
             return;
         }
         if ((player.position - transform.position ).magnitude < attackDistance)

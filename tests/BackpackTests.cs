@@ -29,6 +29,13 @@ public class BackpackTests : SceneTest
         cellUI cell = Cells.GetChild(3).GetComponent<cellUI>();
         Assert.Equal("锋利之影", cell.item.Name);
         Assert.NotNull(cell.image.sprite);
+        Sprite icon = Sprite.Create(null, new Rect(0, 0, 1, 1), Vector2.zero);
+        Find("ItemsBox").GetComponent<ItemsBox>().SetItemSprite("锋利之影", icon);
+        player.GetItem(new ItemSpace.Item { Id = 99, Name = "旧物品" });
+        Step("OpenKnapsack");
+        Step("OpenKnapsack");
+        Assert.Same(icon, cell.image.sprite);
+        Assert.Null(Cells.GetChild(4).GetComponent<cellUI>().image.sprite);
         Assert.Equal(Color.blue, cell.GetComponent<Image>().color);
         Assert.Null(Slot("weapon").item);
         Pointer("enter", "cell:0");

@@ -68,6 +68,12 @@ public class WorldTests : SceneTest
         Assert.InRange(high, 2, 2.1f);
         Assert.InRange(low, -2.1f, -1);
         Assert.Equal(new Vector3(8, 3), At(bat.gameObject));
+        Step(1, 0);
+        enemyBat bare = Spawn<enemyBat>(1, 1.6f, 1);
+        bare.HPBar = null;
+        Swing();
+        Assert.True(bare.heathy < bare.maxHeathy);
+        Object.Destroy(bare.gameObject);
         Put(bat.gameObject, 8, 0.5f);
         float before = bat.MyRigidbody.velocity.y;
         Wait(0.2f);
@@ -281,6 +287,7 @@ public class WorldTests : SceneTest
         Put(player.gameObject, 50, 1);
         Wait(3);
         Assert.Equal(10, camera.position.x, 1);
+        Assert.Equal(-10, camera.position.z);
         Transform light = Find("Light").transform;
         float z = light.rotation.eulerAngles.z;
         Step();
