@@ -50,7 +50,7 @@ namespace UnityEngine
             Time.deltaTime = deltaTime;
             Time.timeAsDouble += deltaTime;
             foreach (MonoBehaviour b in Behaviours().Where(b => !b.started).ToList())
-                if (Runs(b) && !b.started) { b.started = true; Call(b, "Start"); }
+                if (Runs(b)) { b.started = true; Call(b, "Start"); }
             ui?.Invoke();
             foreach (MonoBehaviour b in Behaviours().Where(b => b.started).ToList())
                 if (Runs(b)) Call(b, "Update");

@@ -86,7 +86,7 @@ namespace UnityEngine
             else { ignored.Remove((a, b)); ignored.Remove((b, a)); }
         }
 
-        static IEnumerable<Collider2D> Live() =>
+        static List<Collider2D> Live() =>
             Engine.components.OfType<Collider2D>().Where(c => c.enabled && c.gameObject.live).ToList();
 
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
@@ -122,7 +122,7 @@ namespace UnityEngine
         /// <summary>After each frame's updates: Enter on the first frame of an overlap, Stay after.</summary>
         internal static void Contacts()
         {
-            List<Collider2D> all = Live().ToList();
+            List<Collider2D> all = Live();
             HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < all.Count; i++)
             for (int j = i + 1; j < all.Count; j++)
