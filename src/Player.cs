@@ -215,9 +215,9 @@ public class Player : Animal
         // Two rays, one under each foot, so standing on a ledge with only one foot still counts as
         // grounded.
         RaycastHit2D hit1 =
-            Physics2D.Raycast(myFoot1.transform.position, Vector2.down, lineLength, (int)ground);
+            Physics2D.Raycast(myFoot1.transform.position, Vector2.down, lineLength, ground);
         RaycastHit2D hit2 =
-            Physics2D.Raycast(myFoot2.transform.position, Vector2.down, lineLength, (int)ground);
+            Physics2D.Raycast(myFoot2.transform.position, Vector2.down, lineLength, ground);
 
         if (hit1 || hit2)
         {
@@ -232,7 +232,7 @@ public class Player : Animal
     public void getGold()
     {
         goldNumber += 1;
-        playerUIObject.GetComponent<PlayerUI>().ShowNowGold(goldNumber);
+        playerUIObject.ShowNowGold(goldNumber);
     }
 
     /// <summary>
@@ -306,7 +306,6 @@ public class Player : Animal
 
         PlayerLoad();
 
-        myKnifeScirpt = myKnife.GetComponent<MyKnife>();
         playerUIObject.SetInitHeathy(MaxHeathy);
         playerUIObject.SetInitStrength(maxStrength);
         playerUIObject.ShowNowGold(goldNumber);
@@ -489,8 +488,7 @@ public class Player : Animal
 
     void StartSprint()
     {
-        int a = ((int)dir);
-        MyRigidbody.velocity = new Vector2(a * sprintSpeed, 0);
+        MyRigidbody.velocity = new Vector2((int)dir * sprintSpeed, 0);
     }
 
     /// <summary>

@@ -124,8 +124,7 @@ public class enemyBat : enemy
         }
         if (Player!=null)
         {
-            Vector3 dis = new Vector3();
-            dis = Player.transform.position - transform.position;
+            Vector3 dis = Player.transform.position - transform.position;
             if (dis.magnitude < attackDistance)
             {
                 dis.Normalize();
