@@ -5,8 +5,8 @@ public class MoveOfCamera : MonoBehaviour
     public GameObject Player;
     public float speed;
     public bool CanMove;
-    public Vector2 minPosition = new Vector2(0, 0);
-    public Vector2 maxPosition = new Vector2(0, 0);
+    public Vector2 minPosition = Vector2.zero;
+    public Vector2 maxPosition = Vector2.zero;
 
     void Start()
     {

@@ -503,7 +503,7 @@ public class Player : Animal
             invincibleFlag = false;
             gameObject.layer = LayerMask.NameToLayer("Player");
             myAnim.SetBool("Sprint", false);
-            MyRigidbody.velocity = new Vector2(0, 0);
+            MyRigidbody.velocity = Vector2.zero;
             raiseFlag = true;
         }
     }

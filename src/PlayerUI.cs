@@ -86,7 +86,7 @@ public class PlayerUI : HP
                 GameObject bomb_UI = 对象池._Instance.GetOut(对象池.PrefabNames.UI炸弹图片, Vector3.zero);
                 RectTransform rectTransform = bomb_UI.GetComponent<RectTransform>();
                 rectTransform.SetParent(bombPanel.transform);                
-                rectTransform.localScale = new Vector3(1, 1, 1);
+                rectTransform.localScale = Vector3.one;
 
                 bombObjects.Add(bomb_UI);
             }

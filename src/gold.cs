@@ -23,7 +23,7 @@ public class gold : Object
     IEnumerator DestoryGold(float time)
     {
         yield return new WaitForSeconds(time);
-        对象池._Instance.SetIn("gold", gameObject);
+        对象池._Instance.SetIn(对象池.PrefabNames.金币, gameObject);
     }
 
     private void OnCollisionEnter2D(Collision2D collision) {
@@ -32,7 +32,7 @@ public class gold : Object
         {
             value = false;
             collision.gameObject.GetComponent<Player>().getGold();
-            对象池._Instance.SetIn("gold", this.gameObject);
+            对象池._Instance.SetIn(对象池.PrefabNames.金币, this.gameObject);
         }
     }
 }
