@@ -772,25 +772,25 @@ public class Player : Animal
         Debug.Log(item != null ? item.ShowMe() : "null");
         if (item != null)
         {
-            Item oldWeapon = null;
+            Item removed = null;
             if (item.Type == 1)
             {
-                TakeOffWeapon(out oldWeapon);
+                TakeOffWeapon(out removed);
             }
 
             if (item.Type == 2)
             {
-                TakeOffArmor(out oldWeapon);
+                TakeOffArmor(out removed);
             }
 
             if (item.Type == 3)
             {
-                TakeOffJewelry(out oldWeapon);
+                TakeOffJewelry(out removed);
             }
 
             PlayerSave();
             playerUIObject.ShowNowHP();
-            oldItem = oldWeapon;
+            oldItem = removed;
         }
         else
         {

@@ -52,12 +52,12 @@ public class playerCellUI : cellUI
         // Only a right-button press acts, and only when the slot holds an item.
         if(Input.GetMouseButtonDown(1) == true && this.item != null)
         {
-            ItemSpace.Item num;
-            // The item taken off comes back through num and goes into the carried items; the slot
-            // is then cleared and shows the empty sprite.
-            player.TakeOff(this.item, out num);
+            ItemSpace.Item oldItem;
+            // The item taken off comes back through oldItem and goes into the carried items; the
+            // slot is then cleared and shows the empty sprite.
+            player.TakeOff(this.item, out oldItem);
             this.item = null;
-            player.GetItem(num);
+            player.GetItem(oldItem);
             this.image.sprite = nullItemSprite;
         }
     }
